@@ -26,7 +26,7 @@ namespace XmlLib
 
 
         [DllImport("sxml.dll", EntryPoint = "gtSignXmlFile2String")]
-        static extern string SignXmlFile2String(string sztoSignedXmlFileName);
+        static extern string SignXmlFile2String(string szXmlFileName);
 
 
         
